@@ -47,7 +47,7 @@ namespace EasterBunneh
 
             // Alpha blending lets smoke cover what lies behind it, unlike the additive systems,
             // which only brighten.
-            spriteBlendMode = SpriteBlendMode.AlphaBlend;
+            spriteBlendMode = BlendState.AlphaBlend;
 
             // 100 keeps smoke beneath the flame and plasma systems, which use 200.
             DrawOrder = 100;

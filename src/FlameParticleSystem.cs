@@ -54,7 +54,7 @@ namespace EasterBunneh
 
             // Additive blending sums overlapping particles, so dense areas only get brighter,
             // never darker.
-            spriteBlendMode = SpriteBlendMode.Additive;
+            spriteBlendMode = BlendState.Additive;
 
             // Set the DrawOrder of the SpriteBatch.
             DrawOrder = 200;

@@ -171,7 +171,7 @@ namespace EasterBunneh
         bool drawn;
         int introcounter;
         bool loadfirstegg;
-        Color logoin = Color.TransparentWhite;
+        Color logoin = Color.Transparent;
         int msg_timerp;
         int msg_timers;
         PlayerIndex indx;
@@ -207,6 +207,13 @@ namespace EasterBunneh
         Vector2 s7_v;
         Vector2 s8_v;
         OcclusionQuery query;
+        // The states of the two passes of IssueOcclusionQuery, handed to SpriteBatch.Begin.
+        BlendState noColorWrite = new BlendState { ColorWriteChannels = ColorWriteChannels.None };
+        DepthStencilState maskStencil = new DepthStencilState { DepthBufferEnable = false, StencilEnable = true,
+            StencilFunction = CompareFunction.Always, StencilPass = StencilOperation.Replace, StencilFail = StencilOperation.Keep, ReferenceStencil = 1 };
+        DepthStencilState probeStencil = new DepthStencilState { DepthBufferEnable = false, StencilEnable = true,
+            StencilFunction = CompareFunction.Equal, StencilPass = StencilOperation.Keep, ReferenceStencil = 1 };
+        AlphaTestEffect alphaTest;
         bool queryActive;
         int collisionCount;
         int hammer_counter;
@@ -217,7 +224,7 @@ namespace EasterBunneh
         Color eggColor = Color.White;
         Color tempeggColor = Color.White;
         Color setColor = Color.White;
-        Color fadeout = Color.TransparentBlack;
+        Color fadeout = Color.Transparent;
         Color paintsetColor = Color.Black;
         Color painteggColor = Color.Black;
         PlasmaParticleSystem plasmaps;
@@ -279,7 +286,7 @@ namespace EasterBunneh
         Vector2 chainsaw_pos = new Vector2(1280, 820);
         Color throb = Color.White;
         Color color = new Color(1f,1f,1f,0f);
-        Color chargeup = Color.TransparentWhite;
+        Color chargeup = Color.Transparent;
         int saw = 1;
         int flame = 1;
         Vector2 shk = new Vector2(0,0);
@@ -339,6 +346,7 @@ namespace EasterBunneh
             graphics.PreferredDepthStencilFormat = DepthFormat.Depth24Stencil8;
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferredBackBufferHeight = 720;
+            graphics.GraphicsProfile = GraphicsProfile.HiDef;
             Content.RootDirectory = "Content";
 
             Components.Add(new GamerServicesComponent(this));
@@ -492,6 +500,8 @@ namespace EasterBunneh
             // previous result has been read, so collisionCount always lags the cursor by at least
             // a frame.
             query = new OcclusionQuery(GraphicsDevice);
+            alphaTest = new AlphaTestEffect(GraphicsDevice) { VertexColorEnabled = true, AlphaFunction = CompareFunction.Greater,
+                ReferenceAlpha = 0, Projection = Matrix.CreateOrthographicOffCenter(0, 1280, 720, 0, 0, 1) };
             // Sign-in changes for the active controller's player are only flagged here. Update
             // acts on handleSignin on its next pass, so the handler itself never touches save
             // state.
@@ -734,7 +744,7 @@ namespace EasterBunneh
                     // When the non-repeating opening song finishes, PlayBunnehLoop switches to the
                     // looping track. played stops the handler being attached more than once per
                     // session.
-                    MediaPlayer.ActiveSongChanged += new EventHandler(PlayBunnehLoop);
+                    MediaPlayer.ActiveSongChanged += new EventHandler<EventArgs>(PlayBunnehLoop);
                     played = true;
                 }
                 // Menu moves fire on key release, so holding a key moves only one step. Both ends
@@ -795,7 +805,7 @@ namespace EasterBunneh
             {
                 MediaPlayer.Play(bunneh);
                 MediaPlayer.IsRepeating = false;
-                MediaPlayer.ActiveSongChanged += new EventHandler(PlayBunnehLoop);
+                MediaPlayer.ActiveSongChanged += new EventHandler<EventArgs>(PlayBunnehLoop);
                 played = true;
             }
             if (gameState == GameState.Playing && !ispaused)
@@ -1323,7 +1333,7 @@ namespace EasterBunneh
                         {
                             if (!chainsaw_played)
                             {
-                                chainsaw_inst = chainsaw_sfx.Play();
+                                chainsaw_inst = chainsaw_sfx.CreateInstance(); chainsaw_inst.Play();
                                 chainsaw_played = true;
                             }
                             if (chainsaw_counter >= 500 && chainsaw_counter < 4500)
@@ -1376,7 +1386,7 @@ namespace EasterBunneh
                         {
                             if (!flame_played)
                             {
-                                flame_ints = flame_sfx.Play();
+                                flame_ints = flame_sfx.CreateInstance(); flame_ints.Play();
                                 flame_played = true;
                             }
                             flameps.AddParticles(where);
@@ -1997,7 +2007,7 @@ namespace EasterBunneh
                 // frames. Intro starts at 6000 ms of frame time.
                 if (credit_timer < 6000)
                 {
-                    logoin = Color.Lerp(Color.TransparentWhite, Color.White, logolerp);
+                    logoin = Color.Lerp(Color.Transparent, Color.White, logolerp);
                     if (logolerp <= 1f)
                     {
                         logolerp += 0.05f;
@@ -2477,7 +2487,7 @@ namespace EasterBunneh
                     }
                     else if (hammer_counter < 4000)
                     {
-                        fadeeggout = Color.Lerp(setColor, Color.TransparentWhite, fadeoutint);
+                        fadeeggout = Color.Lerp(setColor, Color.Transparent, fadeoutint);
                         fadeoutint += 0.05f;
                         spriteBatch.Draw(eggsmash, new Vector2(220, 420), fadeeggout);
                     }
@@ -2515,7 +2525,7 @@ namespace EasterBunneh
                     }
                     else if (chainsaw_counter < 9000)
                     {
-                        fadeeggout = Color.Lerp(fadeeggout, Color.TransparentWhite, 0.1f);
+                        fadeeggout = Color.Lerp(fadeeggout, Color.Transparent, 0.1f);
                         spriteBatch.Draw(cuteggs, new Vector2(180, 420), fadeeggout);
                         spriteBatch.Draw(yolk, new Vector2(180, 420), fadeeggout);
                     }
@@ -2549,7 +2559,7 @@ namespace EasterBunneh
                     }
                     else if (laser_counter < 9000)
                     {
-                        fadeeggout = Color.Lerp(fadeeggout, Color.TransparentWhite, 0.1f);
+                        fadeeggout = Color.Lerp(fadeeggout, Color.Transparent, 0.1f);
                         spriteBatch.Draw(egg, Vector2.Zero, fadeeggout);
                         spriteBatch.Draw(laserhole, new Vector2(500, 250), fadeeggout);
                     }
@@ -2562,7 +2572,7 @@ namespace EasterBunneh
                         laser_loued_played = false;
                         laser_shoot_played = false;
                         laser_counter = 0;
-                        chargeup = Color.TransparentWhite;
+                        chargeup = Color.Transparent;
                         rightside = new Vector2(1280, 520);
                         brushMode = BrushMode.Bucket;
                         fadeeggout = Color.White;
@@ -2582,7 +2592,7 @@ namespace EasterBunneh
                     }
                     else if (flame_counter < 12000)
                     {
-                        fadeeggout = Color.Lerp(fadeeggout, Color.TransparentWhite, 0.1f);
+                        fadeeggout = Color.Lerp(fadeeggout, Color.Transparent, 0.1f);
                         spriteBatch.Draw(ash1, new Vector2(400, 450), fadeeggout);
                         spriteBatch.Draw(ash2, new Vector2(400, 450), fadeeggout);
                     }
@@ -2657,7 +2667,7 @@ namespace EasterBunneh
                     if (d1)
                     {
                         if (!d1_eggsmashed) { 
-                        fadeout = Color.Lerp(Color.TransparentBlack, Color.Black, fadeoutint);
+                        fadeout = Color.Lerp(Color.Transparent, Color.Black, fadeoutint);
                         fadeoutint += 0.05f;
                         spriteBatch.Draw(testtex, new Rectangle(0, 0, 1280, 720), fadeout);
                         // The smash happens in a 50 ms window (1250 to 1300). hammer_played keeps
@@ -2683,7 +2693,7 @@ namespace EasterBunneh
                         spriteBatch.Draw(hammer2, rightside, null, Color.White, hammer_angle, new Vector2(413, 512), 1.0f, SpriteEffects.None, 0);
                         }
                         else {
-                        fadeout = Color.Lerp(Color.Black, Color.TransparentBlack, fadeoutint);
+                        fadeout = Color.Lerp(Color.Black, Color.Transparent, fadeoutint);
                         fadeoutint += 0.05f;
                         spriteBatch.Draw(testtex, new Rectangle(0, 0, 1280, 720), fadeout);
 
@@ -2726,7 +2736,7 @@ namespace EasterBunneh
                             spriteBatch.Draw(testtex, new Rectangle(470, 0, 200, 720), Color.Black);
                         }
                         else {
-                            fadeout = Color.Lerp(fadeout, Color.TransparentBlack, 0.1f);
+                            fadeout = Color.Lerp(fadeout, Color.Transparent, 0.1f);
                             spriteBatch.Draw(testtex, new Rectangle(0, 0, 1280, 720), fadeout);
                             spriteBatch.Draw(chainsaw_base, rightside, null, fadeout, hammer_angle, new Vector2(423, 522), 1.0f, SpriteEffects.None, 0);
                         }
@@ -2765,7 +2775,7 @@ namespace EasterBunneh
                                         laser_loued_played = false;
                                         laser_shoot_played = false;
                                         laser_counter = 0;
-                                        chargeup = Color.TransparentWhite;
+                                        chargeup = Color.Transparent;
                                         rightside = new Vector2(1280, 520);
                                         brushMode = BrushMode.Destroy;
                                         bunneh_dest_timer = 0;
@@ -2776,7 +2786,7 @@ namespace EasterBunneh
                                         laser_charge.Stop();
                                         laser_shoot_sfx.Play();
                                         laser_shoot_played = true;
-                                        laser_beam = laser_loud_sfx.Play();
+                                        laser_beam = laser_loud_sfx.CreateInstance(); laser_beam.Play();
                                         laser_loued_played = true;
                                     }
                                 }
@@ -2796,14 +2806,14 @@ namespace EasterBunneh
                             // after the trial reset.
                             if (!laser_beam_played && !Guide.IsVisible)
                             {
-                                laser_charge = laser_beam_sfx.Play();
+                                laser_charge = laser_beam_sfx.CreateInstance(); laser_charge.Play();
                                 laser_beam_played = true;
                             }
 
                             
                             // The glow fades in by 0.005 per frame, reaching full after 200 frames
                             // (about 3.3 s at 60 fps).
-                            chargeup = Color.Lerp(Color.TransparentWhite, Color.White, colorint);
+                            chargeup = Color.Lerp(Color.Transparent, Color.White, colorint);
                             colorint += 0.005f;
 
                             drawn = true;
@@ -2815,7 +2825,7 @@ namespace EasterBunneh
                         else
                         {
                             drawn = false;
-                            fadeout = Color.Lerp(fadeout, Color.TransparentBlack, 0.1f);
+                            fadeout = Color.Lerp(fadeout, Color.Transparent, 0.1f);
                             spriteBatch.Draw(testtex, new Rectangle(0, 0, 1280, 720), fadeout);
                         }
                     }
@@ -2877,7 +2887,7 @@ namespace EasterBunneh
                         else
                         {
                             drawn = false;
-                            fadeout = Color.Lerp(fadeout, Color.TransparentBlack, 0.1f);
+                            fadeout = Color.Lerp(fadeout, Color.Transparent, 0.1f);
                             spriteBatch.Draw(testtex, new Rectangle(0, 0, 1280, 720), fadeout);
                         }
                     }
@@ -2967,31 +2977,18 @@ namespace EasterBunneh
         /// </summary>
         void IssueOcclusionQuery()
         {
-            GraphicsDevice.RenderState.ColorWriteChannels = ColorWriteChannels.None;
             //SETUP COLLISION TEST USING STENCIL
-            GraphicsDevice.RenderState.StencilEnable = true;
-            // First pass: every drawn pixel of the egg mask writes stencil value 1. Transparent
-            // mask areas are not excluded by these states alone.
-            GraphicsDevice.RenderState.StencilFunction = CompareFunction.Always;
-            GraphicsDevice.RenderState.StencilPass = StencilOperation.Replace;
-            GraphicsDevice.RenderState.StencilFail = StencilOperation.Keep;
-            GraphicsDevice.RenderState.ReferenceStencil = 1;
-            spriteBatch.Begin();
+            // First pass: every drawn pixel of the egg mask writes stencil value 1. The alpha test
+            // keeps the transparent mask areas out of the stencil.
+            spriteBatch.Begin(SpriteSortMode.Deferred, noColorWrite, null, maskStencil, null, alphaTest);
             spriteBatch.Draw(eggcollision, new Vector2(0, 0), Color.White);
             spriteBatch.End();
             //RENDER OCCLUSION QUERY
-            GraphicsDevice.RenderState.StencilFunction = CompareFunction.Equal;
-            GraphicsDevice.RenderState.StencilPass = StencilOperation.Keep;
-            GraphicsDevice.RenderState.ReferenceStencil = 1;
             query.Begin();
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, noColorWrite, null, probeStencil, null);
             spriteBatch.Draw(whitebrush, cursorSelector, Color.White);
             spriteBatch.End();
             query.End();
-
-            //RESET RENDERING STATES BACK TO NORMAL
-            GraphicsDevice.RenderState.StencilEnable = false;
-            GraphicsDevice.RenderState.ColorWriteChannels = ColorWriteChannels.All;
         }
 
         private void ClearScales()

@@ -26,7 +26,7 @@ namespace EasterBunneh
         float lerperout = 0;
         float lerperin = 0;
         string sometext = "";
-        Color fadeout = Color.TransparentWhite;
+        Color fadeout = Color.Transparent;
 
         public Messages(Game1 game)
             : base(game)
@@ -121,13 +121,13 @@ namespace EasterBunneh
             if (transComplete) { lerperin = 0; lerperout = 0; return true; }
             if (lerperout <= 1)
             {
-                fadeout = Color.Lerp(Color.White, Color.TransparentWhite, lerperout);
+                fadeout = Color.Lerp(Color.White, Color.Transparent, lerperout);
                 lerperout += 0.01f;
                 return false;
             }
             else if (lerperin <= 1)
             {
-                fadeout = Color.Lerp(Color.TransparentWhite, Color.White, lerperin);
+                fadeout = Color.Lerp(Color.Transparent, Color.White, lerperin);
                 lerperin += 0.01f;
                 return false;
             }
@@ -141,7 +141,7 @@ namespace EasterBunneh
         {
             if (lerperin <= 1)
             {
-                fadeout = Color.Lerp(Color.TransparentWhite, Color.White, lerperin);
+                fadeout = Color.Lerp(Color.Transparent, Color.White, lerperin);
                 lerperin += 0.01f;
                 return false;
             }

@@ -51,7 +51,7 @@ namespace EasterBunneh
             minRotationSpeed = -MathHelper.PiOver4;
             maxRotationSpeed = MathHelper.PiOver4;
 
-            spriteBlendMode = SpriteBlendMode.Additive;
+            spriteBlendMode = BlendState.Additive;
 
             DrawOrder = 200;
         }
