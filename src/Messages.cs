@@ -9,7 +9,7 @@ using Microsoft.Xna.Framework.Media;
 namespace EasterBunneh
 {
     /// <summary>
-    /// Shows the opening story while in Credits, one line per 6000 ms slot, fading from each line
+    /// Shows the opening story while in Intro, one line per 6000 ms slot, fading from each line
     /// to the next.
     /// </summary>
     public class Messages : DrawableGameComponent
@@ -18,8 +18,8 @@ namespace EasterBunneh
         SpriteFont font;
         Game1 gm;
         /// <summary>
-        /// Counts milliseconds spent in Credits. It is never reset, so the story resumes where it
-        /// stopped if Credits is entered again.
+        /// Counts milliseconds spent in Intro. It is never reset, so the story resumes where it
+        /// stopped if Intro is entered again.
         /// </summary>
         int timer = 0;
         bool transComplete = false;
@@ -42,13 +42,13 @@ namespace EasterBunneh
 
         public override void Update(GameTime gameTime)
         {
-            // Draw uses this batch, so an Update must run before the first Credits Draw.
+            // Draw uses this batch, so an Update must run before the first Intro Draw.
             if (spriteBatch == null)
             {
                 spriteBatch = gm.SpriteBatch;
             }
 
-            if (gm.currentGameState == Game1.GameState.Credits)
+            if (gm.currentGameState == Game1.GameState.Intro)
             {
                 timer += gameTime.ElapsedGameTime.Milliseconds;
                 
@@ -150,7 +150,7 @@ namespace EasterBunneh
 
         public override void Draw(GameTime gameTime)
         {
-            if (gm.currentGameState == Game1.GameState.Credits)
+            if (gm.currentGameState == Game1.GameState.Intro)
                 {
                     spriteBatch.Begin();
                     spriteBatch.DrawString(font, sometext, new Vector2(180, 320), fadeout);
