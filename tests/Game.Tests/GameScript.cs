@@ -75,6 +75,14 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Points the storage stand-in at a new empty folder, which it returns.</summary>
+        public static string FreshDataFolder()
+        {
+            string folder = System.IO.Directory.CreateTempSubdirectory("eggs").FullName;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            return folder;
+        }
+
         public Color Pixel(int x, int y) { return Shot[y * 1280 + x]; }
 
         public IEnumerable<int> TakeShot()

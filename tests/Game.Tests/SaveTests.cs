@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using EasterBunneh;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SaveTests
+    {
+        static readonly Color Red = new Color(255, 61, 61);
+
+        [Fact]
+        public void FullGameSavesTheEggAndTheNextGameLoadsIt()
+        {
+            string folder = GameScript.FreshDataFolder();
+            string file = Path.Combine(folder, "EasterBunneh", "savegame.xml");
+            GameScript first = new GameScript();
+            Guide.SimulateTrialMode = false;
+            bool message = false, longMessage = true;
+            first.Run(g => Save(g));
+
+            IEnumerable<int> Save(GameScript g)
+            {
+                foreach (int w in g.StartPlaying()) yield return w;
+                foreach (int w in g.MoveTo(1050, 195)) yield return w;
+                foreach (int w in g.Tap(Buttons.A)) yield return w;
+                foreach (int w in g.MoveTo(800, 650)) yield return w;
+                yield return 260;
+                foreach (int w in g.Tap(Buttons.X)) yield return w;
+                foreach (int w in g.TakeShot()) yield return w;
+                message = g.MessageReaches(70);
+                longMessage = g.MessageReaches(200);
+            }
+
+            Assert.True(first.Finished);
+            Assert.True(message && !longMessage, "Done! shows once the egg is saved");
+            List<SavableEgg> saved;
+            using (FileStream stream = File.OpenRead(file))
+            {
+                saved = (List<SavableEgg>)new XmlSerializer(typeof(List<SavableEgg>)).Deserialize(stream);
+            }
+            Assert.Single(saved);
+            Assert.Equal(Red, saved[0].EggColor);
+
+            GameScript second = new GameScript();
+            Guide.SimulateTrialMode = false;
+            Color egg = Color.Transparent;
+            second.Run(Load);
+
+            IEnumerable<int> Load(GameScript g)
+            {
+                foreach (int w in g.StartPlaying()) yield return w;
+                foreach (int w in g.Until(() => g.Game.GameIsLoaded)) yield return w;
+                yield return 5;
+                foreach (int w in g.TakeShot()) yield return w;
+                egg = g.Pixel(640, 380);
+            }
+
+            Assert.True(second.Finished);
+            Assert.Single(second.Game.EggList);
+            Assert.Equal(Red, egg);
+        }
+
+        [Fact]
+        public void TrialSavesNothingAndShowsTheStore()
+        {
+            string folder = GameScript.FreshDataFolder();
+            GameScript s = new GameScript();
+            bool before = true, after = false;
+            s.Run(Script);
+
+            IEnumerable<int> Script(GameScript g)
+            {
+                foreach (int w in g.StartPlaying()) yield return w;
+                foreach (int w in g.TakeShot()) yield return w;
+                before = g.MessageReaches(300);
+                foreach (int w in g.Tap(Buttons.X)) yield return w;
+                foreach (int w in g.TakeShot()) yield return w;
+                after = g.MessageReaches(300);
+            }
+
+            Assert.True(s.Finished);
+            Assert.False(before);
+            Assert.True(after);
+            Assert.Empty(Directory.GetFileSystemEntries(folder));
+        }
+    }
+}
