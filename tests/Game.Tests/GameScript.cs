@@ -89,7 +89,11 @@ namespace Game.Tests
         {
             Shot = null;
             shotWanted = true;
-            while (Shot == null) { yield return 1; }
+            for (int i = 0; Shot == null; i++)
+            {
+                Assert.True(i < 300, "the game drew no components");
+                yield return 1;
+            }
         }
 
         public IEnumerable<int> Until(Func<bool> done, int frames = 1200)
