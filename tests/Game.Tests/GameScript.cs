@@ -21,6 +21,7 @@ namespace Game.Tests
         public const int KeyRight = 0x4000004F, KeyLeft = 0x40000050;
         public static readonly Color Hand = new Color(255, 136, 0);
         public static readonly Color Background = new Color(0x8f, 0xc8, 0xe8);
+        public static readonly Color Red = new Color(255, 61, 61);
 
         [DllImport("libSDL2-2.0.so.0")]
         static extern int SDL_PushEvent(byte[] sdlEvent);
@@ -137,6 +138,15 @@ namespace Game.Tests
             foreach (int w in Tap(Buttons.A)) yield return w;
             foreach (int w in Tap(Buttons.A)) yield return w;
             foreach (int w in Until(() => Game.currentGameState == Game1.GameState.Playing)) yield return w;
+        }
+
+        /// <summary>Fills the egg from the red swatch, then leaves the swatches by a way that crosses no other.</summary>
+        public IEnumerable<int> FillEggRed()
+        {
+            foreach (int w in MoveTo(1050, 195)) yield return w;
+            foreach (int w in Tap(Buttons.A)) yield return w;
+            foreach (int w in MoveTo(900, 200)) yield return w;
+            foreach (int w in MoveTo(800, 650)) yield return w;
         }
 
         /// <summary>The top left of the cursor, found by its colour on the last shot.</summary>

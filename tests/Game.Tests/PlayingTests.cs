@@ -51,7 +51,6 @@ namespace Game.Tests
             Assert.True(pausedMessage);
         }
 
-        static readonly Color Red = new Color(255, 61, 61);
         static readonly Rectangle EggNumber = new Rectangle(1000, 600, 270, 35);
 
         static bool IsBlue(Color c) { return c.B > 150 && c.R < 60 && c.G < 60; }
@@ -87,9 +86,9 @@ namespace Game.Tests
 
             Assert.True(s.Finished);
             Assert.True(hovered.R == 255 && hovered.G < 200 && hovered.G > 61, "eased toward red: " + hovered);
-            Assert.Equal(Red, chosen);
+            Assert.Equal(GameScript.Red, chosen);
             Assert.True(previewed.G > 150, "eased toward white: " + previewed);
-            Assert.Equal(Red, back);
+            Assert.Equal(GameScript.Red, back);
         }
 
         [Fact]
@@ -211,10 +210,7 @@ namespace Game.Tests
             IEnumerable<int> Script(GameScript g)
             {
                 foreach (int w in g.StartPlaying()) yield return w;
-                foreach (int w in g.MoveTo(1050, 195)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-                foreach (int w in g.MoveTo(900, 200)) yield return w;
-                foreach (int w in g.MoveTo(800, 650)) yield return w;
+                foreach (int w in g.FillEggRed()) yield return w;
                 yield return 120;
                 foreach (int w in g.TakeShot()) yield return w;
                 before = g.Pixel(640, 380);
@@ -242,7 +238,7 @@ namespace Game.Tests
             }
 
             Assert.True(s.Finished);
-            Assert.Equal(Red, before);
+            Assert.Equal(GameScript.Red, before);
             Assert.True(hammerSmashed);
             Assert.True(after.R >= 230 && after.G >= 230 && after.B >= 230, "blank egg: " + after);
             Assert.True(sawCut && sawStore);
@@ -296,9 +292,7 @@ namespace Game.Tests
             IEnumerable<int> Full(GameScript g)
             {
                 foreach (int w in g.StartPlaying()) yield return w;
-                foreach (int w in g.MoveTo(1050, 195)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-                foreach (int w in g.MoveTo(800, 650)) yield return w;
+                foreach (int w in g.FillEggRed()) yield return w;
                 yield return 260;
                 foreach (int w in g.TakeShot()) yield return w;
                 Color[] first = (Color[])g.Shot.Clone();
@@ -315,7 +309,7 @@ namespace Game.Tests
 
             Assert.True(full.Finished);
             Assert.Equal(2, afterBlank);
-            Assert.Equal(Red, full.Game.EggList[0].EggColor);
+            Assert.Equal(GameScript.Red, full.Game.EggList[0].EggColor);
             Assert.True(numberChanged);
             Assert.Equal(Color.White, newEgg);
             Assert.True(quietAgain && blankRefused);

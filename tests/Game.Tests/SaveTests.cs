@@ -11,7 +11,6 @@ namespace Game.Tests
 {
     public class SaveTests
     {
-        static readonly Color Red = new Color(255, 61, 61);
 
         [Fact]
         public void FullGameSavesTheEggAndTheNextGameLoadsIt()
@@ -26,9 +25,7 @@ namespace Game.Tests
             IEnumerable<int> Save(GameScript g)
             {
                 foreach (int w in g.StartPlaying()) yield return w;
-                foreach (int w in g.MoveTo(1050, 195)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-                foreach (int w in g.MoveTo(800, 650)) yield return w;
+                foreach (int w in g.FillEggRed()) yield return w;
                 yield return 260;
                 foreach (int w in g.Tap(Buttons.X)) yield return w;
                 foreach (int w in g.TakeShot()) yield return w;
@@ -44,7 +41,7 @@ namespace Game.Tests
                 saved = (List<SavableEgg>)new XmlSerializer(typeof(List<SavableEgg>)).Deserialize(stream);
             }
             Assert.Single(saved);
-            Assert.Equal(Red, saved[0].EggColor);
+            Assert.Equal(GameScript.Red, saved[0].EggColor);
 
             GameScript second = new GameScript();
             Guide.SimulateTrialMode = false;
@@ -62,7 +59,7 @@ namespace Game.Tests
 
             Assert.True(second.Finished);
             Assert.Single(second.Game.EggList);
-            Assert.Equal(Red, egg);
+            Assert.Equal(GameScript.Red, egg);
         }
 
         [Fact]
