@@ -140,11 +140,23 @@ namespace Game.Tests
             foreach (int w in Until(() => Game.currentGameState == Game1.GameState.Playing)) yield return w;
         }
 
+        public IEnumerable<int> Click(int x, int y)
+        {
+            foreach (int w in MoveTo(x, y)) yield return w;
+            foreach (int w in Tap(Buttons.A)) yield return w;
+        }
+
+        /// <summary>Opens the destruction tools from the hammer icon and picks the tool at (x, y).</summary>
+        public IEnumerable<int> PickDestroyTool(int x, int y)
+        {
+            foreach (int w in Click(1130, 400)) yield return w;
+            foreach (int w in Click(x, y)) yield return w;
+        }
+
         /// <summary>Fills the egg from the red swatch, then leaves the swatches by a way that crosses no other.</summary>
         public IEnumerable<int> FillEggRed()
         {
-            foreach (int w in MoveTo(1050, 195)) yield return w;
-            foreach (int w in Tap(Buttons.A)) yield return w;
+            foreach (int w in Click(1050, 195)) yield return w;
             foreach (int w in MoveTo(900, 200)) yield return w;
             foreach (int w in MoveTo(800, 650)) yield return w;
         }

@@ -90,10 +90,7 @@ namespace Game.Tests
             IEnumerable<int> Script(GameScript g)
             {
                 foreach (int w in g.StartPlaying()) yield return w;
-                foreach (int w in g.MoveTo(1130, 400)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-                foreach (int w in g.MoveTo(1080, 260)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
+                foreach (int w in g.PickDestroyTool(1080, 260)) yield return w;
                 Assert.True(g.Game.d4);
                 yield return 150;
                 foreach (int w in g.TakeShot()) yield return w;

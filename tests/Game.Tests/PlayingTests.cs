@@ -113,16 +113,13 @@ namespace Game.Tests
             IEnumerable<int> Script(GameScript g)
             {
                 foreach (int w in g.StartPlaying()) yield return w;
-                foreach (int w in g.MoveTo(1020, 480)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-                foreach (int w in g.MoveTo(1020, 280)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
+                foreach (int w in g.Click(1020, 480)) yield return w;
+                foreach (int w in g.Click(1020, 280)) yield return w;
                 foreach (int w in g.MoveTo(560, 300)) yield return w;
                 foreach (int w in Drag(g)) yield return w;
                 foreach (int w in g.MoveTo(870, 300)) yield return w;
                 foreach (int w in Drag(g)) yield return w;
-                foreach (int w in g.MoveTo(620, 450)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
+                foreach (int w in g.Click(620, 450)) yield return w;
                 Point at = Point.Zero;
                 foreach (int w in g.TakeShot()) yield return w;
                 at = g.FindHand();
@@ -160,14 +157,10 @@ namespace Game.Tests
             IEnumerable<int> Script(GameScript g)
             {
                 foreach (int w in g.StartPlaying()) yield return w;
-                foreach (int w in g.MoveTo(1120, 480)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-                foreach (int w in g.MoveTo(1110, 235)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-                foreach (int w in g.MoveTo(600, 350)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-                foreach (int w in g.MoveTo(1010, 320)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
+                foreach (int w in g.Click(1120, 480)) yield return w;
+                foreach (int w in g.Click(1110, 235)) yield return w;
+                foreach (int w in g.Click(600, 350)) yield return w;
+                foreach (int w in g.Click(1010, 320)) yield return w;
                 foreach (int w in g.MoveTo(600, 200)) yield return w;
                 foreach (int w in g.Tap(Buttons.B)) yield return w;
                 foreach (int w in g.Tap(Buttons.A)) yield return w;
@@ -178,8 +171,7 @@ namespace Game.Tests
                 foreach (int w in g.Tap(Buttons.Y)) yield return w;
                 foreach (int w in g.TakeShot()) yield return w;
                 undone = g.Pixel(570, 400);
-                foreach (int w in g.MoveTo(1070, 480)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
+                foreach (int w in g.Click(1070, 480)) yield return w;
                 foreach (int w in g.TakeShot()) yield return w;
                 backToBucket = g.Pixel(1090, 450);
             }
@@ -199,14 +191,6 @@ namespace Game.Tests
             bool hammerSmashed = false, sawCut = false, sawStore = false, laserFired = false, laserStopped = false;
             s.Run(Script);
 
-            IEnumerable<int> Pick(GameScript g, int x, int y)
-            {
-                foreach (int w in g.MoveTo(1130, 400)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-                foreach (int w in g.MoveTo(x, y)) yield return w;
-                foreach (int w in g.Tap(Buttons.A)) yield return w;
-            }
-
             IEnumerable<int> Script(GameScript g)
             {
                 foreach (int w in g.StartPlaying()) yield return w;
@@ -214,7 +198,7 @@ namespace Game.Tests
                 yield return 120;
                 foreach (int w in g.TakeShot()) yield return w;
                 before = g.Pixel(640, 380);
-                foreach (int w in Pick(g, 1020, 340)) yield return w;
+                foreach (int w in g.PickDestroyTool(1020, 340)) yield return w;
                 Assert.True(g.Game.d1);
                 foreach (int w in g.MoveTo(800, 650)) yield return w;
                 foreach (int w in g.Until(() => (hammerSmashed |= g.Game.d1_eggsmashed) && !g.Game.d1)) yield return w;
@@ -222,14 +206,14 @@ namespace Game.Tests
                 foreach (int w in g.TakeShot()) yield return w;
                 after = g.Pixel(640, 380);
 
-                foreach (int w in Pick(g, 1120, 450)) yield return w;
+                foreach (int w in g.PickDestroyTool(1120, 450)) yield return w;
                 Assert.True(g.Game.d2);
                 foreach (int w in g.Until(() => (sawCut |= g.Game.d2_eggsmashed) && !g.Game.d2)) yield return w;
                 foreach (int w in g.TakeShot()) yield return w;
                 sawStore = g.MessageReaches(300);
 
                 yield return 200;
-                foreach (int w in Pick(g, 1130, 340)) yield return w;
+                foreach (int w in g.PickDestroyTool(1130, 340)) yield return w;
                 Assert.True(g.Game.d3);
                 // After the trial laser's reset Game1 draws no components, this script included,
                 // so its store message can't be read here.

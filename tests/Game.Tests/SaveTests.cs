@@ -11,7 +11,6 @@ namespace Game.Tests
 {
     public class SaveTests
     {
-
         [Fact]
         public void FullGameSavesTheEggAndTheNextGameLoadsIt()
         {
