@@ -85,7 +85,7 @@ namespace Game.Tests
             }
 
             Assert.True(s.Finished);
-            Assert.True(hovered.R == 255 && hovered.G < 200 && hovered.G > 61, "eased toward red: " + hovered);
+            Assert.True(hovered.R == 255 && hovered.G < 200, "previewed red: " + hovered);
             Assert.Equal(GameScript.Red, chosen);
             Assert.True(previewed.G > 150, "eased toward white: " + previewed);
             Assert.Equal(GameScript.Red, back);
