@@ -79,9 +79,9 @@ namespace EasterBunneh
                             GameSaveRequested = true;
                             // and show the message that tells you to wait since it takes some time to save
                             gm.ShowMessage("Saving Eggs... Please Wait...", 4);
+                            // and begin showing the storage device in the onscreen XBOX top menu
+                            result = Guide.BeginShowStorageDeviceSelector(gm.controllerIndex, null, null);
                         }
-                        // and begin showing the storage device in the onscreen XBOX top menu
-                        result = Guide.BeginShowStorageDeviceSelector(gm.controllerIndex, null, null);
                     }
                 }
             }
@@ -143,8 +143,8 @@ namespace EasterBunneh
         }
 
         /// <summary>
-        /// FileMode.Create replaces any earlier save. If serialization throws, the inner catch
-        /// swallows it and Done! is still shown.
+        /// The eggs are serialized in memory first, so the earlier save is replaced only once that
+        /// has worked. If anything throws, the problem is shown instead of Done!.
         /// </summary>
         private void DoSaveGame(StorageDevice device)
         {
@@ -155,19 +155,18 @@ namespace EasterBunneh
 
                 // Save the eggs in the folder
                 string filePath = Path.Combine(container.Path, "savegame.xml");
-                FileStream fileStream = File.Open(filePath, FileMode.Create);
+                MemoryStream memoryStream = new MemoryStream();
 
                 try
                 {
                     // XmlSerializer writes only public read/write members, so new SavableEgg data
                     // needs a public getter and setter to be saved.
                     System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(typeof(List<SavableEgg>));
-                    xml.Serialize(fileStream, gm.EggList); // and there it is!
+                    xml.Serialize(memoryStream, gm.EggList); // and there it is!
+                    File.WriteAllBytes(filePath, memoryStream.ToArray());
                 }
-                catch (System.Exception) { }
-                fileStream.Close();
+                finally { container.Dispose(); }
 
-                container.Dispose();
                 gm.SetMessage("Done!");
             }
             catch (System.Exception)
@@ -183,10 +182,11 @@ namespace EasterBunneh
         /// </summary>
         private void DoLoadGame(StorageDevice device)
         {
+            StorageContainer container = null;
             try
             {
                 // Open Container
-                StorageContainer container = device.OpenContainer("EasterBunneh");
+                container = device.OpenContainer("EasterBunneh");
 
                 string filePath = Path.Combine(container.Path, "savegame.xml");
 
@@ -222,6 +222,7 @@ namespace EasterBunneh
             }
             catch (System.Exception)
             {
+                if (container != null) { container.Dispose(); }
                 gm.GameIsLoaded = false;
                 gm.SetMessage("There was a problem loading, are you signed in?");
                 System.GC.Collect();
