@@ -689,9 +689,8 @@ namespace EasterBunneh
             {
                 if (eggList.Count > 0)
                 {
-                    // currentEgg is read before it is set to 0 below, so this takes whichever
-                    // index was current when loading finished.
-                    SavableEgg egg = eggList[currentEgg];
+                    // The first egg, whichever index was current when loading finished.
+                    SavableEgg egg = eggList[0];
                     brushesData = egg.Brushing;
                     setColor = egg.EggColor;
                     eggColor = egg.EggColor;

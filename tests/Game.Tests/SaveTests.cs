@@ -62,6 +62,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ReloadAfterThePadReturnsShowsTheFirstEgg()
+        {
+            GameScript.FreshDataFolder();
+            GameScript s = new GameScript();
+            Guide.SimulateTrialMode = false;
+            int eggsBefore = -1;
+            Color egg = Color.Transparent;
+            s.Run(Script);
+
+            IEnumerable<int> Script(GameScript g)
+            {
+                foreach (int w in g.StartPlaying()) yield return w;
+                foreach (int w in g.FillEggRed()) yield return w;
+                yield return 260;
+                foreach (int w in g.Tap(Buttons.X)) yield return w;
+                foreach (int w in g.Tap(GameScript.KeyR)) yield return w;
+                eggsBefore = g.Game.EggList.Count;
+                g.Pad.Detach();
+                yield return 10;
+                g.Pad = VirtualGamePad.Attach();
+                foreach (int w in g.Tap(Buttons.A)) yield return w;
+                foreach (int w in g.Until(() => g.Game.GameIsLoaded)) yield return w;
+                yield return 5;
+                foreach (int w in g.TakeShot()) yield return w;
+                egg = g.Pixel(640, 380);
+            }
+
+            Assert.True(s.Finished);
+            Assert.Equal(2, eggsBefore);
+            Assert.Single(s.Game.EggList);
+            Assert.Equal(GameScript.Red, egg);
+        }
+
+        [Fact]
         public void TrialSavesNothingAndShowsTheStore()
         {
             string folder = GameScript.FreshDataFolder();
