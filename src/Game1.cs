@@ -1276,7 +1276,7 @@ namespace EasterBunneh
                         
                         hammer_counter += gameTime.ElapsedGameTime.Milliseconds;
                         rightside = Vector2.Lerp(rightside, hammer_pos, 0.1F);
-                        if (hammer_pos.X - rightside.X < 1)
+                        if (rightside.X - hammer_pos.X < 1)
                         {
                             // Swing phases by elapsed ms: 0 to 500 wind-up, 500 to 1200 fast swing
                             // down, then two 100 ms wobbles. Draw triggers the smash in the 1250
