@@ -1976,6 +1976,8 @@ namespace EasterBunneh
             // Without it, last frame's mask marks would still pass the Equal test.
             GraphicsDevice.Clear(ClearOptions.Stencil, Color.White, 0, 0);
             GraphicsDevice.Clear(Color.PeachPuff);
+            // Set again by the laser and flame paths on the frames they draw the components.
+            drawn = false;
             // Read the result only once the GPU has finished it. A new query is only issued after
             // that, so queries never overlap on the single query object.
             if (queryActive && query.IsComplete)
@@ -2815,7 +2817,6 @@ namespace EasterBunneh
                             chargeup = Color.Lerp(Color.Transparent, Color.White, colorint);
                             colorint += 0.005f;
 
-                            drawn = true;
                             spriteBatch.Draw(chargeupglow, rightside - new Vector2(330, 210), chargeup);
                             // shooter moves the cannon by (-10,-10) only during the frames the
                             // beam is drawn, which gives a recoil offset.

@@ -189,6 +189,7 @@ namespace Game.Tests
             GameScript s = new GameScript();
             Color before = Color.White, after = Color.Black;
             bool hammerSmashed = false, sawCut = false, sawStore = false, laserFired = false, laserStopped = false;
+            bool drawnWhileCharging = false, laserStore = false;
             s.Run(Script);
 
             IEnumerable<int> Script(GameScript g)
@@ -215,10 +216,12 @@ namespace Game.Tests
                 yield return 200;
                 foreach (int w in g.PickDestroyTool(1130, 340)) yield return w;
                 Assert.True(g.Game.d3);
-                // After the trial laser's reset Game1 draws no components, this script included,
-                // so its store message can't be read here.
+                foreach (int w in g.TakeShot()) yield return w;
+                drawnWhileCharging = g.Game.d3;
                 foreach (int w in g.Until(() => (laserFired |= g.Game.d3_eggsmashed) || !g.Game.d3)) yield return w;
                 laserStopped = true;
+                foreach (int w in g.TakeShot()) yield return w;
+                laserStore = g.MessageReaches(300);
             }
 
             Assert.True(s.Finished);
@@ -226,7 +229,8 @@ namespace Game.Tests
             Assert.True(hammerSmashed);
             Assert.True(after.R >= 230 && after.G >= 230 && after.B >= 230, "blank egg: " + after);
             Assert.True(sawCut && sawStore);
-            Assert.True(laserStopped);
+            Assert.True(drawnWhileCharging, "the components are drawn while the laser charges");
+            Assert.True(laserStopped && laserStore);
             Assert.False(laserFired);
         }
 
