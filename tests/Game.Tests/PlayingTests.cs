@@ -125,7 +125,9 @@ namespace Game.Tests
                 at = g.FindHand();
                 foreach (int w in g.MoveTo(700, 560)) yield return w;
                 foreach (int w in g.TakeShot()) yield return w;
-                stroke = g.Pixel(575, 305);
+                // The hand is drawn at the rounded cursor position, the strokes at its integer
+                // part: with the hand's top within 4 px of 300, row 304 is under the first drag.
+                stroke = g.Pixel(575, 304);
                 offEgg = g.Pixel(920, 305);
                 dab = g.Pixel(at.X + 3, at.Y + 3);
                 paintChosen = g.Pixel(1090, 450);
