@@ -194,10 +194,10 @@ namespace EasterBunneh
         bool s6;
         bool s7;
         bool s8;
-        public bool d1;
-        public bool d2;
-        public bool d3;
-        public bool d4;
+        public bool hammer_active;
+        public bool chainsaw_active;
+        public bool laser_active;
+        public bool flame_active;
         Vector2 s1_v;
         Vector2 s2_v;
         Vector2 s3_v;
@@ -231,10 +231,10 @@ namespace EasterBunneh
         FlameParticleSystem flameps;
         ExplosionSmokeParticleSystem smoke;
         float opac;
-        public bool d1_eggsmashed;
-        public bool d2_eggsmashed;
-        public bool d3_eggsmashed;
-        public bool d4_eggsmashed;
+        public bool hammer_eggsmashed;
+        public bool chainsaw_eggsmashed;
+        public bool laser_eggsmashed;
+        public bool flame_eggsmashed;
         float fadeoutint;
         float colorint;
         int currentEgg;
@@ -265,10 +265,10 @@ namespace EasterBunneh
         Rectangle s6_rect = new Rectangle(980, 387, 65, 65);
         Rectangle s7_rect = new Rectangle(1060, 387, 65, 65);
         Rectangle s8_rect = new Rectangle(1140, 387, 65, 65);
-        Rectangle d1_rect = new Rectangle(990, 310, 90, 90);
-        Rectangle d2_rect = new Rectangle(1087, 420, 101, 67);
-        Rectangle d3_rect = new Rectangle(1100, 320, 89, 89);
-        Rectangle d4_rect = new Rectangle(1040, 230, 106, 77);
+        Rectangle hammer_rect = new Rectangle(990, 310, 90, 90);
+        Rectangle chainsaw_rect = new Rectangle(1087, 420, 101, 67);
+        Rectangle laser_rect = new Rectangle(1100, 320, 89, 89);
+        Rectangle flame_rect = new Rectangle(1040, 230, 106, 77);
         Vector2 where = new Vector2(640, 360);
 
         //STICKERS
@@ -642,8 +642,8 @@ namespace EasterBunneh
                 // In trial mode X opens the store instead of saving. Like saving, it is blocked
                 // while any destruction tool is running or an egg is smashed.
                 if (lastKBState.IsKeyUp(Keys.X) && lastGPState.IsButtonUp(Buttons.X) && 
-                    Guide.IsTrialMode && !d1_eggsmashed && !d2_eggsmashed && !d3_eggsmashed && !d4_eggsmashed
-                    && !d1 && !d2 && !d3 && !d4)
+                    Guide.IsTrialMode && !hammer_eggsmashed && !chainsaw_eggsmashed && !laser_eggsmashed && !flame_eggsmashed
+                    && !hammer_active && !chainsaw_active && !laser_active && !flame_active)
                 {
                     try{ Guide.ShowMarketplace(indx); }catch{ ShowMessage("Sign into Xbox Live to buy this game!",3);}
                 }
@@ -656,8 +656,8 @@ namespace EasterBunneh
                 // are being edited, not copies, so later brush strokes and stickers also show up
                 // in the saved egg.
                 if (lastKBState.IsKeyUp(Keys.X) && lastGPState.IsButtonUp(Buttons.X) 
-                        && !Guide.IsTrialMode && !d1_eggsmashed && !d2_eggsmashed && !d3_eggsmashed && !d4_eggsmashed
-                        && !d1 && !d2 && !d3 && !d4)
+                        && !Guide.IsTrialMode && !hammer_eggsmashed && !chainsaw_eggsmashed && !laser_eggsmashed && !flame_eggsmashed
+                        && !hammer_active && !chainsaw_active && !laser_active && !flame_active)
                 {
                     // currentEgg can be one past the end of eggList, for example Count 2 and
                     // currentEgg 2. In that case a new entry is appended rather than indexed.
@@ -872,8 +872,8 @@ namespace EasterBunneh
                 {
                     // In the full game the current egg is first stored back into eggList. The same
                     // shared-list rule applies as for the X save.
-                    if (!Guide.IsTrialMode && !d1_eggsmashed && !d2_eggsmashed && !d3_eggsmashed && !d4_eggsmashed
-                        && !d1 && !d2 && !d3 && !d4)
+                    if (!Guide.IsTrialMode && !hammer_eggsmashed && !chainsaw_eggsmashed && !laser_eggsmashed && !flame_eggsmashed
+                        && !hammer_active && !chainsaw_active && !laser_active && !flame_active)
                     {
                         if (eggList.Count - 1 < currentEgg) //Create new object if we exceed the list
                         {
@@ -929,7 +929,7 @@ namespace EasterBunneh
                         }
                         else {/*EGG IS ALREADY EMPTY AND IS THE LAST ONE, TELL USER*/ShowMessage("Hey! Decorate this egg first!",3); }
                     }
-                    else if (Guide.IsTrialMode && !d1_eggsmashed && !d2_eggsmashed && !d3_eggsmashed && !d4_eggsmashed && !d1 && !d2 && !d3 && !d4)
+                    else if (Guide.IsTrialMode && !hammer_eggsmashed && !chainsaw_eggsmashed && !laser_eggsmashed && !flame_eggsmashed && !hammer_active && !chainsaw_active && !laser_active && !flame_active)
                     {
                         try { Guide.ShowMarketplace(indx); }
                         catch { ShowMessage("Sign into Xbox Live to buy this game!", 3); }
@@ -943,8 +943,8 @@ namespace EasterBunneh
                 {
                     // Moving back to the previous egg works in trial mode too. Only the
                     // destruction states block it.
-                    if (!d1_eggsmashed && !d2_eggsmashed && !d3_eggsmashed && !d4_eggsmashed
-                        && !d1 && !d2 && !d3 && !d4)
+                    if (!hammer_eggsmashed && !chainsaw_eggsmashed && !laser_eggsmashed && !flame_eggsmashed
+                        && !hammer_active && !chainsaw_active && !laser_active && !flame_active)
                     {
                         // When currentEgg is past the end, a blank egg is appended first, so the
                         // index below always has an entry.
@@ -1271,7 +1271,7 @@ namespace EasterBunneh
                     // Hammer: the tool eases in from the right edge at 10% of the gap per frame.
                     // The swing clock only runs once it is within 1 px of hammer_pos and is held
                     // at 0 until then.
-                    if (d1)
+                    if (hammer_active)
                     {
                         
                         hammer_counter += gameTime.ElapsedGameTime.Milliseconds;
@@ -1305,7 +1305,7 @@ namespace EasterBunneh
                     #endregion
 
                     #region CHAINSAW
-                    if (d2)
+                    if (chainsaw_active)
                     {
                         chainsaw_counter += gameTime.ElapsedGameTime.Milliseconds;
                         // Cycles a 1 px jitter through four offsets, one per frame, to shake the
@@ -1351,7 +1351,7 @@ namespace EasterBunneh
                     #endregion
 
                     #region LASER
-                    if (d3)
+                    if (laser_active)
                     {
 
                         laser_counter += gameTime.ElapsedGameTime.Milliseconds;
@@ -1374,7 +1374,7 @@ namespace EasterBunneh
                     #endregion
 
                     #region FLAMETHROWER
-                    if (d4)
+                    if (flame_active)
                     {
 
                         flame_counter += gameTime.ElapsedGameTime.Milliseconds;
@@ -1403,8 +1403,8 @@ namespace EasterBunneh
                     #region DECISION MAKING
                     // Tool picking and the back arrow only work while no tool is running and no
                     // egg is smashed. A running tool therefore cannot be swapped or cancelled.
-                    if (!d1_eggsmashed && !d2_eggsmashed && !d3_eggsmashed && !d4_eggsmashed
-                        && !d1 && !d2 && !d3 && !d4)
+                    if (!hammer_eggsmashed && !chainsaw_eggsmashed && !laser_eggsmashed && !flame_eggsmashed
+                        && !hammer_active && !chainsaw_active && !laser_active && !flame_active)
                     {
                         if (cursorSelector.Intersects(back_rect))
                         {
@@ -1420,43 +1420,43 @@ namespace EasterBunneh
                         // All four tools can be picked in trial mode. The locked ones are greyed
                         // in Draw, and their run ends with the store, or for the laser is cut
                         // short before firing.
-                        if (cursorSelector.Intersects(d1_rect))
+                        if (cursorSelector.Intersects(hammer_rect))
                         {
                             if (currentKBState.IsKeyDown(Keys.A) || currentGPState.IsButtonDown(Buttons.A))
                             {
                                 if (lastKBState.IsKeyUp(Keys.A) && lastGPState.IsButtonUp(Buttons.A))
                                 {
-                                    d1 = true;
+                                    hammer_active = true;
                                 }
                             }
                         }
-                        if (cursorSelector.Intersects(d2_rect))
+                        if (cursorSelector.Intersects(chainsaw_rect))
                         {
                             if (currentKBState.IsKeyDown(Keys.A) || currentGPState.IsButtonDown(Buttons.A))
                             {
                                 if (lastKBState.IsKeyUp(Keys.A) && lastGPState.IsButtonUp(Buttons.A))
                                 {
-                                    d2 = true;
+                                    chainsaw_active = true;
                                 }
                             }
                         }
-                        if (cursorSelector.Intersects(d3_rect))
+                        if (cursorSelector.Intersects(laser_rect))
                         {
                             if (currentKBState.IsKeyDown(Keys.A) || currentGPState.IsButtonDown(Buttons.A))
                             {
                                 if (lastKBState.IsKeyUp(Keys.A) && lastGPState.IsButtonUp(Buttons.A))
                                 {
-                                    d3 = true;
+                                    laser_active = true;
                                 }
                             }
                         }
-                        if (cursorSelector.Intersects(d4_rect))
+                        if (cursorSelector.Intersects(flame_rect))
                         {
                             if ((currentKBState.IsKeyDown(Keys.A) || currentGPState.IsButtonDown(Buttons.A)))
                             {
                                 if (lastKBState.IsKeyUp(Keys.A) && lastGPState.IsButtonUp(Buttons.A))
                                 {
-                                    d4 = true;
+                                    flame_active = true;
                                 }
                             }
                         }
@@ -1900,8 +1900,8 @@ namespace EasterBunneh
                     }
                     if (highlight_counter == 40) { highlight_counter = 0; }
                 }
-                if (!d1_eggsmashed && !d2_eggsmashed && !d3_eggsmashed && !d4_eggsmashed
-                    && !d1 && !d2 && !d3 && !d4)
+                if (!hammer_eggsmashed && !chainsaw_eggsmashed && !laser_eggsmashed && !flame_eggsmashed
+                    && !hammer_active && !chainsaw_active && !laser_active && !flame_active)
                 {
                     // Tool switching needs the cursor inside the palette and over a tool other
                     // than the current one. Only the first matching rectangle in this order is
@@ -2053,7 +2053,7 @@ namespace EasterBunneh
                 spriteBatch.Draw(gamebg, new Vector2(640, 360), new Rectangle(0, 0, 1280, 720),
                    Color.White, 0, new Vector2(640, 360), 1, SpriteEffects.None, 0);
                 //EGG STUFF
-                if (!d1_eggsmashed && !d2_eggsmashed && !d3_eggsmashed && !d4_eggsmashed)
+                if (!hammer_eggsmashed && !chainsaw_eggsmashed && !laser_eggsmashed && !flame_eggsmashed)
                 {
                     // Drawing order: egg base, then stickers, then brush strokes, then the bunny
                     // overlay. Strokes therefore cover stickers.
@@ -2461,23 +2461,23 @@ namespace EasterBunneh
                     {
                         spriteBatch.Draw(backarrow, new Vector2(1050, 465), null, Color.White, 0, Vector2.Zero, back_scale, SpriteEffects.None, 0);
                         
-                        spriteBatch.Draw(hammer2, d1_rect, Color.White);
+                        spriteBatch.Draw(hammer2, hammer_rect, Color.White);
                        
                         if (!Guide.IsTrialMode)
                         {
-                            spriteBatch.Draw(chainsaw_icon, d2_rect, Color.White);
-                            spriteBatch.Draw(lasercannon, d3_rect, Color.White);
-                            spriteBatch.Draw(flamethrower, d4_rect, Color.White);
+                            spriteBatch.Draw(chainsaw_icon, chainsaw_rect, Color.White);
+                            spriteBatch.Draw(lasercannon, laser_rect, Color.White);
+                            spriteBatch.Draw(flamethrower, flame_rect, Color.White);
                         }
                         else
                         {
-                            spriteBatch.Draw(chainsaw_icon, d2_rect, Color.Gray);
-                            spriteBatch.Draw(lasercannon, d3_rect, Color.Gray);
-                            spriteBatch.Draw(flamethrower, d4_rect, Color.Gray);
+                            spriteBatch.Draw(chainsaw_icon, chainsaw_rect, Color.Gray);
+                            spriteBatch.Draw(lasercannon, laser_rect, Color.Gray);
+                            spriteBatch.Draw(flamethrower, flame_rect, Color.Gray);
                         }
                     }
                 }
-                else if (d1_eggsmashed)
+                else if (hammer_eggsmashed)
                 {
                     // After the hammer smash the broken egg is shown in the committed colour until
                     // 3500 ms on the hammer clock, then fades over 500 ms. After that all hammer
@@ -2494,8 +2494,8 @@ namespace EasterBunneh
                     }
                     else
                     {
-                        d1_eggsmashed = false;
-                        d1 = false;
+                        hammer_eggsmashed = false;
+                        hammer_active = false;
                         hammer_angle = 0;
                         hammer_counter = 0;
                         fadeoutint = 0;
@@ -2508,7 +2508,7 @@ namespace EasterBunneh
                         bunneh_dest_timer = 0;
                     }
                 }
-                else if (d2_eggsmashed)
+                else if (chainsaw_eggsmashed)
                 {
                     // The chainsaw clock keeps running after the cut. Its stop sound plays once,
                     // and the halves fade between 8500 and 9000 ms before the reset and, in trial
@@ -2532,8 +2532,8 @@ namespace EasterBunneh
                     }
                     else
                     {
-                        d2_eggsmashed = false;
-                        d2 = false;
+                        chainsaw_eggsmashed = false;
+                        chainsaw_active = false;
                         chainsaw_counter = 0;
                         chainsaw_end_played = false;
                         rightside = new Vector2(1280, 520);
@@ -2548,7 +2548,7 @@ namespace EasterBunneh
                         }
                     }
                 }
-                else if (d3_eggsmashed)
+                else if (laser_eggsmashed)
                 {
                     if (laser_counter <= 8500)
                     {
@@ -2567,8 +2567,8 @@ namespace EasterBunneh
                     else
                     {
                         colorint = 0;
-                        d3_eggsmashed = false;
-                        d3 = false;
+                        laser_eggsmashed = false;
+                        laser_active = false;
                         laser_beam_played = false;
                         laser_loued_played = false;
                         laser_shoot_played = false;
@@ -2581,7 +2581,7 @@ namespace EasterBunneh
                         bunneh_dest_timer = 0;
                     }
                 }
-                else if (d4_eggsmashed)
+                else if (flame_eggsmashed)
                 {
                     // Burnt remains show until 11500 ms on the flame clock. ash2 pulses through
                     // the UpdateColor alpha, then everything fades over 500 ms.
@@ -2599,8 +2599,8 @@ namespace EasterBunneh
                     }
                     else
                     {
-                        d4_eggsmashed = false;
-                        d4 = false;
+                        flame_eggsmashed = false;
+                        flame_active = false;
                         flame_counter = 0;
                         flame_played = false;
                         rightside = new Vector2(1280, 520);
@@ -2665,9 +2665,9 @@ namespace EasterBunneh
                 }
                 else if (brushMode == BrushMode.Destroy)
                 {
-                    if (d1)
+                    if (hammer_active)
                     {
-                        if (!d1_eggsmashed) { 
+                        if (!hammer_eggsmashed) { 
                         fadeout = Color.Lerp(Color.Transparent, Color.Black, fadeoutint);
                         fadeoutint += 0.05f;
                         spriteBatch.Draw(testtex, new Rectangle(0, 0, 1280, 720), fadeout);
@@ -2682,7 +2682,7 @@ namespace EasterBunneh
                                 hammer_sfx.Play();
                             }
                             spriteBatch.Draw(hammersmash, new Vector2(420, 370), null, Color.White, -6.8119054f, Vector2.Zero, 1.0f, SpriteEffects.None, 0);
-                            d1_eggsmashed = true;
+                            hammer_eggsmashed = true;
                             fadeout = Color.Black;
                             fadeeggout = setColor;
                             fadeoutint = 0;
@@ -2701,9 +2701,9 @@ namespace EasterBunneh
                         spriteBatch.Draw(hammer2, rightside, null, fadeout, hammer_angle, new Vector2(413, 512), 1.0f, SpriteEffects.None, 0);
                         }
                     }
-                    if (d2)
+                    if (chainsaw_active)
                     {
-                        if (!d2_eggsmashed)
+                        if (!chainsaw_eggsmashed)
                         {
                             fadeout = Color.Lerp(fadeout, Color.Black, 0.2f);
                             spriteBatch.Draw(testtex, new Rectangle(0, 0, 2280, 720), fadeout);
@@ -2711,7 +2711,7 @@ namespace EasterBunneh
                             // frames at 60 fps, so the egg is still reached at normal frame rates.
                             if (chainsaw_counter > 4500 && chainsaw_counter < 4550)
                             {
-                                d2_eggsmashed = true;
+                                chainsaw_eggsmashed = true;
                                 fadeout = Color.Black;
                                 fadeeggout = setColor;
                             }
@@ -2742,9 +2742,9 @@ namespace EasterBunneh
                             spriteBatch.Draw(chainsaw_base, rightside, null, fadeout, hammer_angle, new Vector2(423, 522), 1.0f, SpriteEffects.None, 0);
                         }
                     }
-                    if (d3)
+                    if (laser_active)
                     {
-                        if (!d3_eggsmashed)
+                        if (!laser_eggsmashed)
                         {
                             fadeout = Color.Lerp(fadeout, Color.Black, 0.2f);
                             spriteBatch.Draw(testtex, new Rectangle(0, 0, 2280, 720), fadeout);
@@ -2770,8 +2770,8 @@ namespace EasterBunneh
                                         catch { ShowMessage("Sign into Xbox Live to buy this game!", 3); }
                                         
                                         colorint = 0;
-                                        d3_eggsmashed = false;
-                                        d3 = false;
+                                        laser_eggsmashed = false;
+                                        laser_active = false;
                                         laser_beam_played = false;
                                         laser_loued_played = false;
                                         laser_shoot_played = false;
@@ -2797,7 +2797,7 @@ namespace EasterBunneh
                             }
                             else if (laser_counter > 6000)
                             {
-                                d3_eggsmashed = true;
+                                laser_eggsmashed = true;
                                 fadeout = Color.Black;
                                 fadeeggout = setColor;
                             }
@@ -2829,10 +2829,10 @@ namespace EasterBunneh
                             spriteBatch.Draw(testtex, new Rectangle(0, 0, 1280, 720), fadeout);
                         }
                     }
-                    if (d4)
+                    if (flame_active)
                     {
 
-                        if (!d4_eggsmashed)
+                        if (!flame_eggsmashed)
                         {
                             fadeout = Color.Lerp(fadeout, Color.Black, 0.2f);
                             spriteBatch.Draw(testtex, new Rectangle(0, 0, 2280, 720), fadeout);
@@ -2876,7 +2876,7 @@ namespace EasterBunneh
                             // already stopped at 5500 ms.
                             if (flame_counter > 6000)
                             {
-                                d4_eggsmashed = true;
+                                flame_eggsmashed = true;
                                 fadeout = Color.Black;
                                 fadeeggout = setColor;
                             }

@@ -71,7 +71,7 @@ namespace EasterBunneh
                 if (oldState.Buttons.X == ButtonState.Released)
                 {
                     // Saving is refused in trial mode and while any of these flags is set.
-                    if (!Guide.IsTrialMode && !gm.d1_eggsmashed && !gm.d2_eggsmashed && !gm.d3_eggsmashed && !gm.d4_eggsmashed && !gm.d1 && !gm.d2 && !gm.d3 && !gm.d4)
+                    if (!Guide.IsTrialMode && !gm.hammer_eggsmashed && !gm.chainsaw_eggsmashed && !gm.laser_eggsmashed && !gm.flame_eggsmashed && !gm.hammer_active && !gm.chainsaw_active && !gm.laser_active && !gm.flame_active)
                     {                                                
                         if (!Guide.IsVisible && !GameSaveRequested)
                         {

@@ -91,15 +91,15 @@ namespace Game.Tests
             {
                 foreach (int w in g.StartPlaying()) yield return w;
                 foreach (int w in g.PickDestroyTool(1080, 260)) yield return w;
-                Assert.True(g.Game.d4);
+                Assert.True(g.Game.flame_active);
                 yield return 150;
                 foreach (int w in g.TakeShot()) yield return w;
                 burning = g.Count(middle, c => c.R > 128);
-                foreach (int w in g.Until(() => g.Game.d4_eggsmashed)) yield return w;
+                foreach (int w in g.Until(() => g.Game.flame_eggsmashed)) yield return w;
                 yield return 200;
                 foreach (int w in g.TakeShot()) yield return w;
                 afterwards = g.Count(middle, c => c != GameScript.Background);
-                foreach (int w in g.Until(() => !g.Game.d4)) yield return w;
+                foreach (int w in g.Until(() => !g.Game.flame_active)) yield return w;
                 foreach (int w in g.TakeShot()) yield return w;
                 store = g.MessageReaches(300);
             }

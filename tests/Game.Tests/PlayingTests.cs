@@ -202,25 +202,25 @@ namespace Game.Tests
                 foreach (int w in g.TakeShot()) yield return w;
                 before = g.Pixel(640, 380);
                 foreach (int w in g.PickDestroyTool(1020, 340)) yield return w;
-                Assert.True(g.Game.d1);
+                Assert.True(g.Game.hammer_active);
                 foreach (int w in g.MoveTo(800, 650)) yield return w;
-                foreach (int w in g.Until(() => (hammerSmashed |= g.Game.d1_eggsmashed) && !g.Game.d1)) yield return w;
+                foreach (int w in g.Until(() => (hammerSmashed |= g.Game.hammer_eggsmashed) && !g.Game.hammer_active)) yield return w;
                 yield return 60;
                 foreach (int w in g.TakeShot()) yield return w;
                 after = g.Pixel(640, 380);
 
                 foreach (int w in g.PickDestroyTool(1120, 450)) yield return w;
-                Assert.True(g.Game.d2);
-                foreach (int w in g.Until(() => (sawCut |= g.Game.d2_eggsmashed) && !g.Game.d2)) yield return w;
+                Assert.True(g.Game.chainsaw_active);
+                foreach (int w in g.Until(() => (sawCut |= g.Game.chainsaw_eggsmashed) && !g.Game.chainsaw_active)) yield return w;
                 foreach (int w in g.TakeShot()) yield return w;
                 sawStore = g.MessageReaches(300);
 
                 yield return 200;
                 foreach (int w in g.PickDestroyTool(1130, 340)) yield return w;
-                Assert.True(g.Game.d3);
+                Assert.True(g.Game.laser_active);
                 foreach (int w in g.TakeShot()) yield return w;
-                drawnWhileCharging = g.Game.d3;
-                foreach (int w in g.Until(() => (laserFired |= g.Game.d3_eggsmashed) || !g.Game.d3)) yield return w;
+                drawnWhileCharging = g.Game.laser_active;
+                foreach (int w in g.Until(() => (laserFired |= g.Game.laser_eggsmashed) || !g.Game.laser_active)) yield return w;
                 laserStopped = true;
                 foreach (int w in g.TakeShot()) yield return w;
                 laserStore = g.MessageReaches(300);
