@@ -104,7 +104,7 @@ namespace EasterBunneh
         SoundEffect laser_loud_sfx;
         SoundEffect laser_shoot_sfx;
         SoundEffectInstance chainsaw_inst;
-        SoundEffectInstance flame_ints;
+        SoundEffectInstance flame_inst;
         SoundEffectInstance laser_charge;
         SoundEffectInstance laser_beam;
         bool hammer_played;
@@ -113,7 +113,7 @@ namespace EasterBunneh
         bool flame_played;
         bool laser_shoot_played;
         bool laser_beam_played;
-        bool laser_loued_played;
+        bool laser_loud_played;
         int activeBunneh;
         int bunnehFace;
         int faceCounter;
@@ -253,7 +253,7 @@ namespace EasterBunneh
         float highlight_scale = 1.0f;
         Rectangle bucket_rect = new Rectangle(1000, 375, 56, 81);
         Rectangle brush_rect = new Rectangle(1000, 465, 65, 44);
-        Rectangle destory_rect = new Rectangle(1100, 375, 84, 67);
+        Rectangle destroy_rect = new Rectangle(1100, 375, 84, 67);
         Rectangle sticker_rect = new Rectangle(1100, 465, 67, 62);
 
         //DESTRUCTION
@@ -322,7 +322,7 @@ namespace EasterBunneh
         
         //MESSAGES
         bool flg;
-        bool messegeUp;
+        bool messageUp;
         string StatusMessage = "";
         int sec_counter;
 
@@ -1385,7 +1385,7 @@ namespace EasterBunneh
                         {
                             if (!flame_played)
                             {
-                                flame_ints = flame_sfx.CreateInstance(); flame_ints.Play();
+                                flame_inst = flame_sfx.CreateInstance(); flame_inst.Play();
                                 flame_played = true;
                             }
                             flameps.AddParticles(where);
@@ -1927,7 +1927,7 @@ namespace EasterBunneh
                                 select.Play();
                             }
                         }
-                        else if (cursorSelector.Intersects(destory_rect) && brushMode != BrushMode.Destroy)
+                        else if (cursorSelector.Intersects(destroy_rect) && brushMode != BrushMode.Destroy)
                         {
                             destroy_scale = 1.1f;
                             
@@ -1993,13 +1993,13 @@ namespace EasterBunneh
             
             // The message clock counts down in Draw, not Update, so message lifetimes follow drawn
             // frames.
-            if (messegeUp && StatusMessage != "")
+            if (messageUp && StatusMessage != "")
             {
                 if (sec_counter > 0)
                 {
                     sec_counter -= gameTime.ElapsedGameTime.Milliseconds;
                 }
-                else { messegeUp = false; StatusMessage = ""; }
+                else { messageUp = false; StatusMessage = ""; }
             }
             if (gameState == GameState.Credits)
             {
@@ -2570,7 +2570,7 @@ namespace EasterBunneh
                         laser_eggsmashed = false;
                         laser_active = false;
                         laser_beam_played = false;
-                        laser_loued_played = false;
+                        laser_loud_played = false;
                         laser_shoot_played = false;
                         laser_counter = 0;
                         chargeup = Color.Transparent;
@@ -2589,7 +2589,7 @@ namespace EasterBunneh
                     {
                         spriteBatch.Draw(ash1, new Vector2(400, 450), Color.White);
                         spriteBatch.Draw(ash2, new Vector2(400, 450), color);
-                        flame_ints.Stop();
+                        flame_inst.Stop();
                     }
                     else if (flame_counter < 12000)
                     {
@@ -2773,7 +2773,7 @@ namespace EasterBunneh
                                         laser_eggsmashed = false;
                                         laser_active = false;
                                         laser_beam_played = false;
-                                        laser_loued_played = false;
+                                        laser_loud_played = false;
                                         laser_shoot_played = false;
                                         laser_counter = 0;
                                         chargeup = Color.Transparent;
@@ -2788,7 +2788,7 @@ namespace EasterBunneh
                                         laser_shoot_sfx.Play();
                                         laser_shoot_played = true;
                                         laser_beam = laser_loud_sfx.CreateInstance(); laser_beam.Play();
-                                        laser_loued_played = true;
+                                        laser_loud_played = true;
                                     }
                                 }
                                 spriteBatch.Begin();
@@ -2892,7 +2892,7 @@ namespace EasterBunneh
                         }
                     }
                 }
-                if (messegeUp && StatusMessage != "")
+                if (messageUp && StatusMessage != "")
                 {
                     if (sec_counter > 0)
                     {
@@ -2900,7 +2900,7 @@ namespace EasterBunneh
                     }
                     else
                     {
-                        messegeUp = false;
+                        messageUp = false;
                         StatusMessage = "";
                     }
                 }
@@ -3022,13 +3022,13 @@ namespace EasterBunneh
         public void ShowMessage(string msg, int seconds)
         {
             StatusMessage = msg;
-            messegeUp = true;
+            messageUp = true;
             // Seconds to milliseconds for the countdown in Draw. For example, 3 gives 3000.
             sec_counter = seconds * 1000; //Convert to int (100% resolution) from seconds
         }
 
         /// <summary>
-        /// Sets the text only. Without messegeUp the text is not drawn, so an empty string clears
+        /// Sets the text only. Without messageUp the text is not drawn, so an empty string clears
         /// it.
         /// </summary>
         public void SetMessage(string msg)
