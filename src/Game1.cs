@@ -120,7 +120,7 @@ namespace EasterBunneh
         int msg_timer;
         int credit_timer;
         float logolerp;
-        int isdownstate;
+        int repeatTimer;
         GamePadState GPrepeat;
         KeyboardState KBrepeat;
 
@@ -285,18 +285,18 @@ namespace EasterBunneh
         Vector2 rightside = new Vector2(1280,520);
         Vector2 chainsaw_pos = new Vector2(1280, 820);
         Color throb = Color.White;
-        Color color = new Color(1f,1f,1f,0f);
+        Color pulseColor = new Color(1f,1f,1f,0f);
         Color chargeup = Color.Transparent;
         int saw = 1;
         int flame = 1;
-        Vector2 shk = new Vector2(0,0);
+        Vector2 shake = new Vector2(0,0);
 
         int shaker = 1;
         Color fadeeggout = Color.White;
 
         bool ispaused;
         SaveGame sgComponent;
-        bool noctrlchnge;
+        bool noControllerChange;
 
         //COLOR RECTANGLES
         Rectangle red_color = new Rectangle(1040, 187, 42, 31);
@@ -321,15 +321,15 @@ namespace EasterBunneh
         bool exitprompt;
         
         //MESSAGES
-        bool flg;
+        bool opacFalling;
         bool messageUp;
         string StatusMessage = "";
         int sec_counter;
 
         //Switch between colors
-        float swcol;
+        float switchAmount;
         bool setfirstcolor;
-        Color setcol = Color.White;
+        Color switchFrom = Color.White;
         bool colorset;
 
         /// <summary>
@@ -543,12 +543,12 @@ namespace EasterBunneh
                             gameLoaded = true;
                             loadfirstegg = true;
                             sgComponent.InitiateLoad = true;
-                            noctrlchnge = true;
+                            noControllerChange = true;
                         }
                         //IF WE SWITCHED SAVE DATA, GO BACK TO START
                         else
                         {
-                            noctrlchnge = false;
+                            noControllerChange = false;
                             gameLoaded = false;
                             loadfirstegg = false;
                             sgComponent.InitiateLoad = false;
@@ -586,8 +586,8 @@ namespace EasterBunneh
             
             GamePadState ctrl2 = GamePad.GetState(indx);
             // Keeps asking the save component to load while the original pad is still in use.
-            // noctrlchnge is only true when control was regained by that same pad.
-            if (ctrl2.IsConnected && controllerSet && noctrlchnge)
+            // noControllerChange is only true when control was regained by that same pad.
+            if (ctrl2.IsConnected && controllerSet && noControllerChange)
             {
                 sgComponent.InitiateLoad = true;
             }
@@ -625,13 +625,13 @@ namespace EasterBunneh
 
             currentKBState = Keyboard.GetState();
             currentGPState = GamePad.GetState(indx);
-            // isdownstate counts milliseconds. Past 35 ms it drops back to 0 and snapshots the
+            // repeatTimer counts milliseconds. Past 35 ms it drops back to 0 and snapshots the
             // input, so held-button repeats such as the Y undo fire only on the frame where it is
             // 0.
-            isdownstate += gameTime.ElapsedGameTime.Milliseconds;
-            if (isdownstate > 35)
+            repeatTimer += gameTime.ElapsedGameTime.Milliseconds;
+            if (repeatTimer > 35)
             {
-                isdownstate = 0;
+                repeatTimer = 0;
                 KBrepeat = currentKBState;
                 GPrepeat = currentGPState;
             }
@@ -1244,10 +1244,10 @@ namespace EasterBunneh
 
                     if (currentKBState.IsKeyDown(Keys.Y) || currentGPState.IsButtonDown(Buttons.Y))
                     {
-                        // Holding Y keeps undoing strokes at the isdownstate rate, about one per
+                        // Holding Y keeps undoing strokes at the repeatTimer rate, about one per
                         // 35 ms. A fresh press undoes one stroke at once. Both check Count first,
                         // so an empty list is left alone.
-                        if ((GPrepeat.IsButtonDown(Buttons.Y) || KBrepeat.IsKeyDown(Keys.Y)) && brushesData.Count > 0 && isdownstate == 0)
+                        if ((GPrepeat.IsButtonDown(Buttons.Y) || KBrepeat.IsKeyDown(Keys.Y)) && brushesData.Count > 0 && repeatTimer == 0)
                         {
                             brushesData.Remove(brushesData.Last());
                         }
@@ -1313,16 +1313,16 @@ namespace EasterBunneh
                         switch (shaker)
                         {
                             case 1:
-                                shk = Vector2.UnitX; shaker++;
+                                shake = Vector2.UnitX; shaker++;
                                 break;
                             case 2:
-                                shk = Vector2.One; shaker++;
+                                shake = Vector2.One; shaker++;
                                 break;
                             case 3:
-                                shk = Vector2.UnitY; shaker++;
+                                shake = Vector2.UnitY; shaker++;
                                 break;
                             case 4:
-                                shk = Vector2.Zero; shaker = 1;
+                                shake = Vector2.Zero; shaker = 1;
                                 break;
                         }
                         // Until the saw arrives it is eased toward a point 100 px above
@@ -2588,7 +2588,7 @@ namespace EasterBunneh
                     if (flame_counter <= 11500)
                     {
                         spriteBatch.Draw(ash1, new Vector2(400, 450), Color.White);
-                        spriteBatch.Draw(ash2, new Vector2(400, 450), color);
+                        spriteBatch.Draw(ash2, new Vector2(400, 450), pulseColor);
                         flame_inst.Stop();
                     }
                     else if (flame_counter < 12000)
@@ -2732,7 +2732,7 @@ namespace EasterBunneh
                                 break;
                         }
                         
-                            spriteBatch.Draw(chainsaw_base, rightside + shk, null, Color.White, 0, new Vector2(340, 375), 1.0f, SpriteEffects.None, 0);
+                            spriteBatch.Draw(chainsaw_base, rightside + shake, null, Color.White, 0, new Vector2(340, 375), 1.0f, SpriteEffects.None, 0);
                             // Black strip drawn over the area the saw passes through.
                             spriteBatch.Draw(testtex, new Rectangle(470, 0, 200, 720), Color.Black);
                         }
@@ -2945,22 +2945,22 @@ namespace EasterBunneh
         }
         /// <summary>
         /// Moves opac up by 0.04 and down by 0.05 per call between about 0 and 1, giving a
-        /// repeating alpha pulse. flg holds the current direction.
+        /// repeating alpha pulse. opacFalling holds the current direction.
         /// </summary>
         private void UpdateColor()
         {
             
-            if (opac < 1.0f && flg == false)
+            if (opac < 1.0f && opacFalling == false)
             {
                 opac += 0.04f;
             }
-            else if (opac > 0 && flg == true)
+            else if (opac > 0 && opacFalling == true)
             {
                 opac -= 0.05f;
             }
-            else if (opac >= 1) { flg = true; opac -= 0.04f; }
-            else if (opac <= 0) { flg = false; opac += 0.04f; }
-            color = new Color(1.0f, 1.0f, 1.0f, opac);
+            else if (opac >= 1) { opacFalling = true; opac -= 0.04f; }
+            else if (opac <= 0) { opacFalling = false; opac += 0.04f; }
+            pulseColor = new Color(1.0f, 1.0f, 1.0f, opac);
         }
 
         /// <summary>
@@ -3067,15 +3067,15 @@ namespace EasterBunneh
         {
             if (!setfirstcolor)
             {
-                setcol = col1;
-                swcol = 0;
+                switchFrom = col1;
+                switchAmount = 0;
                 setfirstcolor = true;
             }
             Color c = Color.White;
-            if (swcol <= 1.0f)
+            if (switchAmount <= 1.0f)
             {
-                c = Color.Lerp(setcol,col2,swcol);
-                swcol += 0.05f;
+                c = Color.Lerp(switchFrom,col2,switchAmount);
+                switchAmount += 0.05f;
                 return c;
             }
             else

@@ -25,8 +25,8 @@ namespace EasterBunneh
         bool transComplete = false;
         float lerperout = 0;
         float lerperin = 0;
-        string sometext = "";
-        Color fadeout = Color.Transparent;
+        string storyLine = "";
+        Color textColor = Color.Transparent;
 
         public Messages(Game1 game)
             : base(game)
@@ -55,7 +55,7 @@ namespace EasterBunneh
                 // The first line only fades in, because there is no earlier line to fade out.
                 if (timer < 6000)
                 {
-                    sometext = "In the dim ages of the world...";
+                    storyLine = "In the dim ages of the world...";
                     Fadein();
                 }
                 else if (timer < 6001)
@@ -70,7 +70,7 @@ namespace EasterBunneh
                     // The text is swapped only after the fade-out passes 1, while it is fully
                     // transparent, so the new words never appear at full alpha before fading in.
                     if (lerperout > 1)
-                    { sometext = "When the seas were young and the mountains but tiny bumps on the face of the Earth..."; }
+                    { storyLine = "When the seas were young and the mountains but tiny bumps on the face of the Earth..."; }
                 }
                 else if (timer < 12001)
                 { transComplete = false; lerperin = 0; lerperout = 0; }
@@ -78,7 +78,7 @@ namespace EasterBunneh
                 {
                     Transition();
                     if (lerperout > 1)
-                    { sometext = "A single creature traversed the vastness of the land, hiding terrible objects for those yet to come."; }
+                    { storyLine = "A single creature traversed the vastness of the land, hiding terrible objects for those yet to come."; }
                 }
                 else if (timer < 18001)
                 { transComplete = false; lerperin = 0; lerperout = 0; }
@@ -86,7 +86,7 @@ namespace EasterBunneh
                 {
                     Transition();
                     if (lerperout > 1)
-                    { sometext = "Large and small, tucked away under bush and shrub,"; }
+                    { storyLine = "Large and small, tucked away under bush and shrub,"; }
                 }
                 else if (timer < 24001)
                 { transComplete = false; lerperin = 0; lerperout = 0; }
@@ -94,7 +94,7 @@ namespace EasterBunneh
                 {
                     Transition();
                     if (lerperout > 1)
-                    { sometext = "waiting for some unlucky soul to uncover their existence..."; }
+                    { storyLine = "waiting for some unlucky soul to uncover their existence..."; }
                 }
                 else if (timer < 30001)
                 { transComplete = false; lerperin = 0; lerperout = 0; }
@@ -102,7 +102,7 @@ namespace EasterBunneh
                 {
                     Transition();
                     if (lerperout > 1)
-                    { sometext = "But first he had to make them pretty."; }
+                    { storyLine = "But first he had to make them pretty."; }
                 }
                 else if (timer < 36001)
                 { transComplete = false; lerperin = 0; lerperout = 0; }
@@ -121,13 +121,13 @@ namespace EasterBunneh
             if (transComplete) { lerperin = 0; lerperout = 0; return true; }
             if (lerperout <= 1)
             {
-                fadeout = Color.Lerp(Color.White, Color.Transparent, lerperout);
+                textColor = Color.Lerp(Color.White, Color.Transparent, lerperout);
                 lerperout += 0.01f;
                 return false;
             }
             else if (lerperin <= 1)
             {
-                fadeout = Color.Lerp(Color.Transparent, Color.White, lerperin);
+                textColor = Color.Lerp(Color.Transparent, Color.White, lerperin);
                 lerperin += 0.01f;
                 return false;
             }
@@ -141,7 +141,7 @@ namespace EasterBunneh
         {
             if (lerperin <= 1)
             {
-                fadeout = Color.Lerp(Color.Transparent, Color.White, lerperin);
+                textColor = Color.Lerp(Color.Transparent, Color.White, lerperin);
                 lerperin += 0.01f;
                 return false;
             }
@@ -153,7 +153,7 @@ namespace EasterBunneh
             if (gm.currentGameState == Game1.GameState.Intro)
                 {
                     spriteBatch.Begin();
-                    spriteBatch.DrawString(font, sometext, new Vector2(180, 320), fadeout);
+                    spriteBatch.DrawString(font, storyLine, new Vector2(180, 320), textColor);
                     spriteBatch.End();
                 }
             base.Draw(gameTime);

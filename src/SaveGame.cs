@@ -23,8 +23,8 @@ namespace EasterBunneh
     {
 
         Game1 gm = null;
-        IAsyncResult result;
-        IAsyncResult ldresult;
+        IAsyncResult saveResult;
+        IAsyncResult loadResult;
 
         bool GameSaveRequested;
         bool GameLoadRequested;
@@ -80,18 +80,18 @@ namespace EasterBunneh
                             // and show the message that tells you to wait since it takes some time to save
                             gm.ShowMessage("Saving Eggs... Please Wait...", 4);
                             // and begin showing the storage device in the onscreen XBOX top menu
-                            result = Guide.BeginShowStorageDeviceSelector(gm.controllerIndex, null, null);
+                            saveResult = Guide.BeginShowStorageDeviceSelector(gm.controllerIndex, null, null);
                         }
                     }
                 }
             }
 
             // once my saving state is requested and its completed (meaning you actually chose where to save it)
-            if (GameSaveRequested && result.IsCompleted)
+            if (GameSaveRequested && saveResult.IsCompleted)
             {
                 // get all of this junk and save it over an existing folder called "EasterBunneh" or make
                 // a new one in the storage device.
-                StorageDevice device = Guide.EndShowStorageDeviceSelector(result);
+                StorageDevice device = Guide.EndShowStorageDeviceSelector(saveResult);
 
                 // If there's a storage device attatched to your XBOX (most likely your memory card plugged in)
                 if (device != null && device.IsConnected)
@@ -115,7 +115,7 @@ namespace EasterBunneh
                 // do actually do what I'm doing and that's having it NOT issue on every frame)
                 GameLoadRequested = true;
                 // Show the onscreen storage device selector and all that
-                ldresult = Guide.BeginShowStorageDeviceSelector(gm.controllerIndex, null, null);
+                loadResult = Guide.BeginShowStorageDeviceSelector(gm.controllerIndex, null, null);
                 // Stays true so the automatic load is requested only once. Nothing in this class
                 // clears it except the InitiateLoad setter.
                 initiateLoad = true;
@@ -126,9 +126,9 @@ namespace EasterBunneh
             
             // once you've start the load state and you've started to select a storage device,
             // this is exactly the same as the SAVING section but we just Load things in instead of out
-            if (GameLoadRequested && ldresult.IsCompleted)
+            if (GameLoadRequested && loadResult.IsCompleted)
             {
-                StorageDevice device = Guide.EndShowStorageDeviceSelector(ldresult);
+                StorageDevice device = Guide.EndShowStorageDeviceSelector(loadResult);
                 if (device != null && device.IsConnected)
                 {
                     DoLoadGame(device);
