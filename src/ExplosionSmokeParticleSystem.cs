@@ -15,7 +15,7 @@ namespace EasterBunneh
     /// The particles in this system accelerate backwards: they start quickly
     /// but slow down over time.
     /// </summary>
-    public class ExplosionSmokeParticleSystem : EasterBunneh.ParticleSystem
+    public class ExplosionSmokeParticleSystem : ParticleSystem
     {
         public ExplosionSmokeParticleSystem(Game1 game, int howManyEffects)
             : base(game, howManyEffects)

@@ -128,7 +128,7 @@ namespace EasterBunneh
         {
             Bucket,Paint,Destroy,Sticker
         }
-        BrushMode brushMode = new BrushMode();
+        BrushMode brushMode = BrushMode.Bucket;
         //BUTTON STATES
         KeyboardState currentKBState;
         KeyboardState lastKBState;
@@ -819,7 +819,7 @@ namespace EasterBunneh
                 {
                     cursorPosition.Y -= 3;
                 }
-                else { cursorPosition.Y += (float)-currentGPState.ThumbSticks.Left.Y * gameTime.ElapsedGameTime.Milliseconds * 0.30f; }
+                else { cursorPosition.Y += -currentGPState.ThumbSticks.Left.Y * gameTime.ElapsedGameTime.Milliseconds * 0.30f; }
                 //LEFT/RIGHT
 
                 if (cursorPosition.X < 0)
@@ -830,7 +830,7 @@ namespace EasterBunneh
                 {
                     cursorPosition.X -= 3;
                 }
-                else { cursorPosition.X += (float)currentGPState.ThumbSticks.Left.X * gameTime.ElapsedGameTime.Milliseconds * 0.30f; }
+                else { cursorPosition.X += currentGPState.ThumbSticks.Left.X * gameTime.ElapsedGameTime.Milliseconds * 0.30f; }
 
                 if (currentKBState.IsKeyUp(Keys.Escape) && lastKBState.IsKeyDown(Keys.Escape))
                 {
@@ -2075,7 +2075,7 @@ namespace EasterBunneh
                     msg_timer += gameTime.ElapsedGameTime.Milliseconds;
                     // Bucket-mode speech bubbles follow msg_timer: 0 to 15 s, to 24 s, to 31 s, to
                     // 38 s and to 53 s each show one text. After that the controls list stays up.
-                    // The timer is never reset in the code shown.
+                    // The timer is never reset.
                     if (brushMode == BrushMode.Bucket)
                     {
                         if (msg_timer < 15000)
@@ -2328,7 +2328,7 @@ namespace EasterBunneh
                     }
                     else if (brushMode == BrushMode.Sticker)
                     {
-                        // msg_timers is not advanced in the code shown, so this branch depends on
+                        // msg_timers is never advanced, so this branch depends on
                         // it staying under 10000.
                         if (msg_timers < 10000)
                         {

@@ -161,7 +161,7 @@ namespace EasterBunneh
                 {
                     // XmlSerializer writes only public read/write members, so new SavableEgg data
                     // needs a public getter and setter to be saved.
-                    System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(typeof(List<SavableEgg>));
+                    XmlSerializer xml = new XmlSerializer(typeof(List<SavableEgg>));
                     xml.Serialize(memoryStream, gm.EggList); // and there it is!
                     File.WriteAllBytes(filePath, memoryStream.ToArray());
                 }
