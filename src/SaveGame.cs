@@ -31,7 +31,7 @@ namespace EasterBunneh
         bool initiateLoad = false;
         bool firstinitiateLoad = false;
 
-        public bool FCLoad { get { return firstcontrollerloaded; } set { firstcontrollerloaded = value; } }
+        public bool FirstControllerLoaded { get { return firstcontrollerloaded; } set { firstcontrollerloaded = value; } }
         bool firstcontrollerloaded;
 
         bool waitaframe = false;
